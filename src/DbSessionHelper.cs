@@ -16,11 +16,11 @@ namespace Alnotro.Mail.Services
         {
             try
             {
-                var sqliteHelper = new SQLiteConnectionStringBuilder
+                var connectionStringBuilder = new SQLiteConnectionStringBuilder
                 {
                     DataSource = UtilityHelper.DatabaseFullPath
                 };
-                var conn = (IDbConnection)new SQLiteConnection(sqliteHelper.ToString());
+                var conn = (IDbConnection)new SQLiteConnection(connectionStringBuilder.ToString());
                 conn.Open();
                 return AlnotroConnection.CreateSqliteConn(conn);
             }
