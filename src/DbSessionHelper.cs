@@ -1,5 +1,4 @@
 using System;
-using System.Data;
 using System.Data.SQLite;
 using Dapper.Extension;
 using Alnotro.Mail.Utilities;
@@ -20,7 +19,7 @@ namespace Alnotro.Mail.Services
                 {
                     DataSource = UtilityHelper.DatabaseFullPath
                 };
-                var conn = (IDbConnection)new SQLiteConnection(connectionStringBuilder.ToString());
+                var conn = new SQLiteConnection(connectionStringBuilder.ToString());
                 conn.Open();
                 return AlnotroConnection.CreateSqliteConn(conn);
             }
